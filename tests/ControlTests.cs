@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Program;
 
 public class ControlTests : SceneTest
 {
