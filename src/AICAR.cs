@@ -377,9 +377,9 @@ public class AICAR : MonoBehaviour {
         WheelFL.steerAngle = newSteer;
         WheelFR.steerAngle = newSteer;
 
-        // spinAngle is reset once it passes 3650 degrees to keep the float small; the jump is
+        // spinAngle is reset once it reaches 3600 degrees to keep the float small; the jump is
         // invisible because 3600 is a whole number of turns.
-        if (spinAngle >= 360f * 10f+50)
+        if (spinAngle >= 360f * 10f)
         {
             spinAngle = 0f;
         }
@@ -410,10 +410,10 @@ public class AICAR : MonoBehaviour {
             isBraking = false;
         }
 
-        // Above topSpeed without braking, torque is left as it was rather than cut.
+        // Above topSpeed or while braking, the torque is cut.
         if (currentSpeed > topSpeed || isBraking)
         {
-            if (isBraking == true)
+            if (isBraking == true || currentSpeed > topSpeed)
             {
                 WheelFR.motorTorque = 0;
                 WheelFL.motorTorque = 0;

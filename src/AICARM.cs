@@ -60,29 +60,28 @@ public class AICARM : MonoBehaviour
         }
 
 
-        // Farther cars are checked less often; exactly 13000, 150000, 500000, 1200000 or 2000000
-        // matches no branch, and then no further check is scheduled.
+        // Farther cars are checked less often.
         if (Cardistance < 13000)
         {
             Invoke("AIMove", 0.51f);
         }
-        else if (Cardistance > 13000 && Cardistance < 150000)
+        else if (Cardistance >= 13000 && Cardistance < 150000)
         {
             Invoke("AIMove", 0.52f);
         }
-        else if (Cardistance > 150000 && Cardistance < 500000)
+        else if (Cardistance >= 150000 && Cardistance < 500000)
         {
             Invoke("AIMove", 2.13f);
         }
-        else if (Cardistance > 500000 && Cardistance < 1200000)
+        else if (Cardistance >= 500000 && Cardistance < 1200000)
         {
             Invoke("AIMove", 4.14f);
         }
-        else if (Cardistance > 1200000 && Cardistance < 2000000)
+        else if (Cardistance >= 1200000 && Cardistance < 2000000)
         {
             Invoke("AIMove", 6.16f);
         }
-        else if (Cardistance > 2000000)
+        else if (Cardistance >= 2000000)
         {
             Invoke("AIMove", 8.19f);
         }
