@@ -238,13 +238,15 @@ public class AICAR : MonoBehaviour {
                 currentPathObj = BackUpcurrentPathObj;
                 transform.position = BackUpPosition;
                 transform.rotation = BackUpRotation;
+                RGBDY.velocity = Vector3.zero;
 
 
             }
             else
             {
                 // When the player is near, the reset check is retried every 5 s until both
-                // distances are large enough.
+                // distances are large enough; a new collision restarts the one retry chain.
+                CancelInvoke("InvokeCollision");
                 Invoke("InvokeCollision", 5f);
             }
         }
@@ -263,6 +265,7 @@ public class AICAR : MonoBehaviour {
             currentPathObj = BackUpcurrentPathObj;
             transform.position = BackUpPosition;
             transform.rotation = BackUpRotation;
+            RGBDY.velocity = Vector3.zero;
 
 
         }
@@ -377,11 +380,11 @@ public class AICAR : MonoBehaviour {
         WheelFL.steerAngle = newSteer;
         WheelFR.steerAngle = newSteer;
 
-        // spinAngle is reset once it reaches 3600 degrees to keep the float small; the jump is
-        // invisible because 3600 is a whole number of turns.
+        // spinAngle drops by 3600 degrees once it reaches that, to keep the float small; the jump
+        // is invisible because 3600 is a whole number of turns.
         if (spinAngle >= 360f * 10f)
         {
-            spinAngle = 0f;
+            spinAngle -= 360f * 10f;
         }
         // A waypoint counts as reached within distFromPath (10 units), then the index wraps to 0
         // after the last one so the route loops.
@@ -461,8 +464,9 @@ public class AICAR : MonoBehaviour {
         pos2 += transform.right * frontSensorSideDistance2;
 
         // Two rays run parallel ahead of the car: one offset right by frontSensorSideDistance, the
-        // second shifted back by frontSensorSideDistance2 from that point.
-        if (Physics.Raycast(pos, transform.forward, out hit, sensorLength))
+        // second shifted back by frontSensorSideDistance2 from that point. The second is cast
+        // when the first meets no tagged obstacle.
+        if (Physics.Raycast(pos, transform.forward, out hit, sensorLength) && (hit.transform.CompareTag("AIStopWall") || hit.transform.CompareTag("AI") || hit.transform.CompareTag("MainCar") || hit.transform.CompareTag("FreeJuhang")))
         {
             if (hit.transform.CompareTag("AIStopWall") || hit.transform.CompareTag("AI") || hit.transform.CompareTag("MainCar") || hit.transform.CompareTag("FreeJuhang"))
             {
@@ -490,7 +494,7 @@ public class AICAR : MonoBehaviour {
             }
 
         }
-        else if (Physics.Raycast(pos2, transform.forward, out hit, sensorLength))
+        else if (Physics.Raycast(pos2, transform.forward, out hit, sensorLength) && (hit.transform.CompareTag("AIStopWall") || hit.transform.CompareTag("AI") || hit.transform.CompareTag("MainCar") || hit.transform.CompareTag("FreeJuhang")))
         {
             if (hit.transform.CompareTag("AIStopWall") || hit.transform.CompareTag("AI") || hit.transform.CompareTag("MainCar") || hit.transform.CompareTag("FreeJuhang"))
             {

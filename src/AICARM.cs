@@ -25,8 +25,8 @@ public class AICARM : MonoBehaviour
 
         BackUpcurrentPathObj = currentPathObj;
 
-        BackUpPosition = transform.position;
-        BackUpRotation = transform.rotation;
+        BackUpPosition = AICarObject.transform.position;
+        BackUpRotation = AICarObject.transform.rotation;
 
         AIMove();
 

@@ -22,6 +22,7 @@ public class ScrollRectSnap_CS : MonoBehaviour
     int minButtonNum, minButtonNum2, minButtonNum3;
     float time, time2, time3;
     int buttclickchk;
+    Coroutine scrolling;
      
     void Start()
     {
@@ -53,7 +54,7 @@ public class ScrollRectSnap_CS : MonoBehaviour
         if(SaveData != 0)
         {
             buttclickchk = 1;
-            StartCoroutine(LerpToBttn2(SaveData));
+            scrolling = StartCoroutine(LerpToBttn2(SaveData));
             StartCoroutine(UpdateMove());
             StartCoroutine(UpdateMoveDown());
         }
@@ -107,8 +108,8 @@ public class ScrollRectSnap_CS : MonoBehaviour
     }
     IEnumerator UpdateMoveDown()
     {
-        Vector3 from = new Vector3(1.3f,1.3f, 1f);
-        Vector3 to = new Vector3(1f, 1f, 1.3f);
+        Vector3 from = new Vector3(1.3f, 1.3f, 1.3f);
+        Vector3 to = new Vector3(1f, 1f, 1f);
         float time2 = 0f;
         while (time2 <= 1f)
         {
@@ -155,7 +156,10 @@ public class ScrollRectSnap_CS : MonoBehaviour
     {
         ButtonSound.Play();
         buttclickchk = 1;
-        StartCoroutine(LerpToBttn2(butnum));
+        // A scroll still running is stopped, so it cannot clear the flag under the new one.
+        if (scrolling != null)
+            StopCoroutine(scrolling);
+        scrolling = StartCoroutine(LerpToBttn2(butnum));
 
         SaveData = PlayerPrefs.GetInt("btnnum");
         // A click on an off-centre or locked button only scrolls to it.

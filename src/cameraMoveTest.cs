@@ -108,14 +108,14 @@ public class cameraMoveTest : MonoBehaviour
     }
     void StartCoInvo()
     {
+        StopAllCoroutines();
         StartCoroutine(UpdateMove());
     }
 	#region Coroutines
     IEnumerator UpdateMove()
     {
         // Because the position is lerped from its current value each frame, motion eases out; the
-        // loop ends once currentLerptime has been clamped to LerpTime and then exceeds it no more,
-        // so it stops only after LerpTime seconds.
+        // loop runs for the whole tour, as Update sets currentLerptime back to 0 at each viewpoint.
         while (currentLerptime <= LerpTime)
         {
 

@@ -65,6 +65,16 @@ public class TrafficTests : SceneTest
         Run(0.5f);
         Assert.False(car.isBraking);
         Assert.Equal(65, car.WheelRR.motorTorque);
+
+        // An untagged box on the right ray must not hide a car ahead on the centre ray.
+        wall.gameObject.SetActive(false);
+        Box("Untagged", new Vector3(1, 0, 3), new Vector3(1, 2, 1), false);
+        BoxCollider ahead = Box("AI", new Vector3(-0.3f, 0, 5), new Vector3(1, 2, 1), false);
+        Run(0.5f);
+        Assert.True(car.isBraking);
+        ahead.gameObject.SetActive(false);
+        Run(0.5f);
+        Assert.False(car.isBraking);
     }
 
     static string Lenses(AICAR car)

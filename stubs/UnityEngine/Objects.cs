@@ -169,6 +169,13 @@ namespace UnityEngine
         }
     }
 
+    public class Coroutine
+    {
+        internal MonoBehaviour owner;
+        internal IEnumerator steps;
+        internal int frame;
+    }
+
     public class MonoBehaviour : Behaviour
     {
         internal bool woken;
@@ -191,12 +198,24 @@ namespace UnityEngine
         }
 
         // Runs to the first yield now, then one step a frame after Update.
-        public void StartCoroutine(IEnumerator routine)
+        public Coroutine StartCoroutine(IEnumerator routine)
         {
+            Coroutine started = new Coroutine { owner = this, steps = routine, frame = Engine.frame };
             if (routine.MoveNext())
             {
-                Engine.routines.Add(new Engine.Routine { owner = this, steps = routine, frame = Engine.frame });
+                Engine.routines.Add(started);
             }
+            return started;
+        }
+
+        public void StopCoroutine(Coroutine routine)
+        {
+            Engine.routines.Remove(routine);
+        }
+
+        public void StopAllCoroutines()
+        {
+            Engine.routines.RemoveAll(r => r.owner == this);
         }
 
         public static void print(object message)

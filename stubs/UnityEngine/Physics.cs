@@ -62,6 +62,7 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 centerOfMass;
+        public Vector3 velocity;
     }
 
     public class Collision
