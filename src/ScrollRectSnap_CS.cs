@@ -19,8 +19,7 @@ public class ScrollRectSnap_CS : MonoBehaviour
     float[] distance;
     bool dragging = false;
     int bttnDistance;
-    int minButtonNum, minButtonNum2, minButtonNum3;
-    float time, time2, time3;
+    int minButtonNum, lastFrameMinButtonNum, previousMinButtonNum;
     int buttclickchk;
     Coroutine scrolling;
      
@@ -54,9 +53,9 @@ public class ScrollRectSnap_CS : MonoBehaviour
         if(SaveData != 0)
         {
             buttclickchk = 1;
-            scrolling = StartCoroutine(LerpToBttn2(SaveData));
-            StartCoroutine(UpdateMove());
-            StartCoroutine(UpdateMoveDown());
+            scrolling = StartCoroutine(GlideToBttn(SaveData));
+            StartCoroutine(GrowButton());
+            StartCoroutine(ShrinkButton());
         }
     }
     
@@ -84,17 +83,17 @@ public class ScrollRectSnap_CS : MonoBehaviour
         }
         // The centred button changed: the previous one is remembered so it can shrink while the
         // new one grows.
-        if(minButtonNum2!=minButtonNum)
+        if(lastFrameMinButtonNum!=minButtonNum)
         {
-            minButtonNum3 = minButtonNum2;
-            StartCoroutine(UpdateMove());
-            StartCoroutine(UpdateMoveDown());
+            previousMinButtonNum = lastFrameMinButtonNum;
+            StartCoroutine(GrowButton());
+            StartCoroutine(ShrinkButton());
         }
         
 
-        minButtonNum2 = minButtonNum;
+        lastFrameMinButtonNum = minButtonNum;
     }
-    IEnumerator UpdateMove()
+    IEnumerator GrowButton()
     {
         Vector3 from = new Vector3(1f, 1f, 1f);
         Vector3 to = new Vector3(1.3f, 1.3f, 1.3f);
@@ -106,15 +105,15 @@ public class ScrollRectSnap_CS : MonoBehaviour
             yield return null;
         }
     }
-    IEnumerator UpdateMoveDown()
+    IEnumerator ShrinkButton()
     {
         Vector3 from = new Vector3(1.3f, 1.3f, 1.3f);
         Vector3 to = new Vector3(1f, 1f, 1f);
-        float time2 = 0f;
-        while (time2 <= 1f)
+        float time = 0f;
+        while (time <= 1f)
         {
-            bttn[minButtonNum3].transform.localScale = Vector3.Lerp(from, to, time2);
-            time2 += Time.deltaTime * 5;
+            bttn[previousMinButtonNum].transform.localScale = Vector3.Lerp(from, to, time);
+            time += Time.deltaTime * 5;
             yield return null;
         }
     }
@@ -126,19 +125,19 @@ public class ScrollRectSnap_CS : MonoBehaviour
         Vector2 newPosition = new Vector2(newX, panel.anchoredPosition.y); 
         panel.anchoredPosition = newPosition; 
     }
-    IEnumerator LerpToBttn2(int butnum)
+    IEnumerator GlideToBttn(int butnum)
     {
         float position = (float)(butnum * -bttnDistance);
-        float time3 = 0f;
-         while(time3 <= 1f)
+        float time = 0f;
+         while(time <= 1f)
         {
             
-            float newX = Mathf.Lerp(panel.anchoredPosition.x, position, time3); //현재위치에서 타겟포지션, Time.deltatime은 1/플레임
+            float newX = Mathf.Lerp(panel.anchoredPosition.x, position, time); //현재위치에서 타겟포지션, Time.deltatime은 1/플레임
             Vector2 newPosition = new Vector2(newX, panel.anchoredPosition.y);
              panel.anchoredPosition = newPosition;
             // The loop ends after about 0.67 s. The flag is then cleared so Update's snapping
             // resumes.
-            time3 += Time.deltaTime * 1.5f;
+            time += Time.deltaTime * 1.5f;
             yield return null;
             
         }
@@ -159,7 +158,7 @@ public class ScrollRectSnap_CS : MonoBehaviour
         // A scroll still running is stopped, so it cannot clear the flag under the new one.
         if (scrolling != null)
             StopCoroutine(scrolling);
-        scrolling = StartCoroutine(LerpToBttn2(butnum));
+        scrolling = StartCoroutine(GlideToBttn(butnum));
 
         SaveData = PlayerPrefs.GetInt("btnnum");
         // A click on an off-centre or locked button only scrolls to it.
