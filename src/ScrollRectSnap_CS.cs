@@ -40,8 +40,7 @@ public class ScrollRectSnap_CS : MonoBehaviour
             }
         }
 
-        int bttnLength = bttn.Length;
-        distance = new float[bttnLength];
+        distance = new float[bttn.Length];
 
         // Spacing is measured from the first two buttons and used for all of them. This needs at
         // least two buttons spaced evenly. Example: buttons at x=0 and x=300 give a spacing of
@@ -95,7 +94,7 @@ public class ScrollRectSnap_CS : MonoBehaviour
     }
     IEnumerator GrowButton()
     {
-        Vector3 from = new Vector3(1f, 1f, 1f);
+        Vector3 from = Vector3.one;
         Vector3 to = new Vector3(1.3f, 1.3f, 1.3f);
         float time = 0f;
         while(time <= 1f)
@@ -108,7 +107,7 @@ public class ScrollRectSnap_CS : MonoBehaviour
     IEnumerator ShrinkButton()
     {
         Vector3 from = new Vector3(1.3f, 1.3f, 1.3f);
-        Vector3 to = new Vector3(1f, 1f, 1f);
+        Vector3 to = Vector3.one;
         float time = 0f;
         while (time <= 1f)
         {
@@ -127,7 +126,7 @@ public class ScrollRectSnap_CS : MonoBehaviour
     }
     IEnumerator GlideToBttn(int butnum)
     {
-        float position = (float)(butnum * -bttnDistance);
+        float position = butnum * -bttnDistance;
         float time = 0f;
          while(time <= 1f)
         {

@@ -146,7 +146,7 @@ public class virtualjoystick : MonoBehaviour, IDragHandler, IPointerUpHandler, I
         // in gear 6, and 3 in every other gear.
         if (GearNum == 0)
         {
-            joystickImg.rectTransform.anchoredPosition = new Vector3(0, 0, 0);
+            joystickImg.rectTransform.anchoredPosition = Vector3.zero;
             AutoSlider.value = 2;
         }
         if (GearNum == 1)

@@ -36,6 +36,7 @@ namespace UnityEngine
         public float z;
 
         public static readonly Vector3 zero = new Vector3(0, 0, 0);
+        public static readonly Vector3 one = new Vector3(1, 1, 1);
         public static readonly Vector3 up = new Vector3(0, 1, 0);
         public static readonly Vector3 forward = new Vector3(0, 0, 1);
         public static readonly Vector3 right = new Vector3(1, 0, 0);
