@@ -22,7 +22,7 @@ public class LaferrariSpoiler : MonoBehaviour
         {
             DoorChk = 1;
             DoorTimeChk = 0;
-            // Invoked by name, so renaming DoorTime ends the cooldown never.
+            // Invoked by name, so renaming DoorTime never ends the cooldown.
             Invoke("DoorTime", 2f);
             Doorobject.sprite = Dooron;
             anim.Play("Laferrari_SpoilerUp");
