@@ -121,8 +121,7 @@ public class ScrollRectSnap_CS : MonoBehaviour
         // Each frame closes a fixed share of the gap rather than moving at a fixed speed. At 60
         // fps that share is about a third of the remaining distance.
         float newX = Mathf.Lerp(panel.anchoredPosition.x, position , Time.deltaTime * 20f); //현재위치에서 타겟포지션, Time.deltatime은 1/플레임
-        Vector2 newPosition = new Vector2(newX, panel.anchoredPosition.y); 
-        panel.anchoredPosition = newPosition; 
+        panel.anchoredPosition = new Vector2(newX, panel.anchoredPosition.y);
     }
     IEnumerator GlideToBttn(int butnum)
     {
@@ -132,8 +131,7 @@ public class ScrollRectSnap_CS : MonoBehaviour
         {
             
             float newX = Mathf.Lerp(panel.anchoredPosition.x, position, time); //현재위치에서 타겟포지션, Time.deltatime은 1/플레임
-            Vector2 newPosition = new Vector2(newX, panel.anchoredPosition.y);
-             panel.anchoredPosition = newPosition;
+            panel.anchoredPosition = new Vector2(newX, panel.anchoredPosition.y);
             // The loop ends after about 0.67 s. The flag is then cleared so Update's snapping
             // resumes.
             time += Time.deltaTime * 1.5f;
